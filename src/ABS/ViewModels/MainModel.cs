@@ -1,10 +1,9 @@
-using PELSANIA.Models;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Xamarin.Forms;
 
-namespace PELSANIA.ViewModels
+namespace ABS.ViewModels
 {
     /// <summary>
     /// Holds Lang and English with change notification for binding.

@@ -1,8 +1,8 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using PELSANIA.Resources;
+using ABS.Resources;
 
-namespace PELSANIA.ViewModels
+namespace ABS.ViewModels
 {
     /// <summary>
     /// Supplies the three report-language options in the culture current when it is created.

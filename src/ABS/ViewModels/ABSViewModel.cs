@@ -1,4 +1,3 @@
-using PELSANIA.Models;
 using System.Globalization;
 using System;
 using System.Collections.Generic;
@@ -6,25 +5,25 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 using System.Collections.ObjectModel;
-using PELSANIA.Helpers;
+using ABS.Helpers;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Plugin.Multilingual;
-using PELSANIA.Resources;
+using ABS.Resources;
 
-namespace PELSANIA.ViewModels
+namespace ABS.ViewModels
 {
    /// <summary>
    /// Page view model whose labels come from AppResources and whose URL is the base address with
    /// the current language code appended.
    /// </summary>
-   public class PELSANIAViewModel : INotifyPropertyChanged
+   public class ABSViewModel : INotifyPropertyChanged
     {
         private string _Name;
         private string _English;
         private string _Lang;
         private string _URL;
-        private ObservableCollection<PELSANIAComp> _List;
+        private ObservableCollection<ABSComp> _List;
         private string _MyDataProperty;
         public string Name
         {
@@ -63,7 +62,7 @@ namespace PELSANIA.ViewModels
                 OnPropertyChanged("URL");
             }
         }
-        public ObservableCollection<PELSANIAComp> List
+        public ObservableCollection<ABSComp> List
         {
             get { return _List; }
             set
@@ -100,7 +99,7 @@ namespace PELSANIA.ViewModels
                     CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(Lang);                  
                     var direction = t ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
                     Helpers.Settings.Lang = Lang;
-                    new PELSANIAPage("").FlowDirection = direction;
+                    new ABSPage("").FlowDirection = direction;
                     Name = AppResources.PleaseWait;
                     English = AppResources.English;
                     MyDataProperty = AppResources.Logout;
@@ -146,9 +145,9 @@ namespace PELSANIA.ViewModels
         /// <summary>
         /// Starts with the stored language, so the first page load matches the last choice.
         /// </summary>
-        public PELSANIAViewModel(bool isVisible, string url)
+        public ABSViewModel(bool isVisible, string url)
         {
-            var o = new PELSANIAComp();
+            var o = new ABSComp();
             Name = AppResources.PleaseWait;
             English = AppResources.English;
             MyDataProperty = AppResources.Logout;

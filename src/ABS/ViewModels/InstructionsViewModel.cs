@@ -1,14 +1,13 @@
-using PELSANIA.Models;
-using PELSANIA.Resources;
+using ABS.Resources;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Plugin.Multilingual;
 using System.Globalization;
-using PELSANIA.Helpers;
+using ABS.Helpers;
 
-namespace PELSANIA.ViewModels
+namespace ABS.ViewModels
 {
     /// <summary>
     /// Texts for the instructions screen and the report-language picker, all re-read from
@@ -23,7 +22,7 @@ namespace PELSANIA.ViewModels
         private string _Third;
         private string _Forth;
         private string _reportLangT;
-        private string _PELSANIATest;
+        private string _ABSTest;
         private string _Title;
         private ObservableCollection<string> _CountryList;
         public string English
@@ -89,13 +88,13 @@ namespace PELSANIA.ViewModels
                 OnPropertyChanged("reportLangT");
             }
         }
-        public string PELSANIATest
+        public string ABSTest
         {
-            get { return _PELSANIATest; }
+            get { return _ABSTest; }
             set
             {
-                _PELSANIATest = value;
-                OnPropertyChanged("PELSANIATest");
+                _ABSTest = value;
+                OnPropertyChanged("ABSTest");
             }
         }
         public string Title
@@ -134,7 +133,7 @@ namespace PELSANIA.ViewModels
                     Forth = AppResources.forth;
                     How = AppResources.How;
                     reportLangT = AppResources.reportLangT;
-                    PELSANIATest = AppResources.PELSANIATest;
+                    ABSTest = AppResources.ABSTest;
                     // A new collection replaces the old one so the setter raises CountryList and
                     // the picker rebinds. Changing items in place would raise no CountryList
                     // notification.
@@ -172,7 +171,7 @@ namespace PELSANIA.ViewModels
             Forth = AppResources.forth;
             How = AppResources.How;
             reportLangT = AppResources.reportLangT;
-            PELSANIATest = AppResources.PELSANIATest;
+            ABSTest = AppResources.ABSTest;
             CountryList = new ObservableCollection<string>
             {
                 AppResources.Arabic,
