@@ -177,13 +177,13 @@ namespace ABS
             ToolbarItems.Add(Signout);
         }
 
-        async void SimulateStartup(IFileHelper getFile, string filepath)
+        async void SimulateStartup(IFileHelper getFile, string url, string filepath)
         {
             // Simulate a delay
 
             await System.Threading.Tasks.Task.Delay(10000);
 
-            getFile.DownloadFileAndSave(filepath, Path.GetFileName(filepath));
+            getFile.DownloadFileAndSave(url, Path.GetFileName(filepath));
         }
 
         private void webOnNavigating(object sender, WebNavigatingEventArgs e)
@@ -261,7 +261,7 @@ namespace ABS
                         {
                             // The try only covers starting the task. SimulateStartup waits 10000
                             // ms before downloading to the created path.
-                            var task = new System.Threading.Tasks.Task(() => { SimulateStartup(getFile, filepath); });
+                            var task = new System.Threading.Tasks.Task(() => { SimulateStartup(getFile, uri, filepath); });
                             task.Start();
 
 
@@ -279,7 +279,7 @@ namespace ABS
                 {
                     if (getFile != null)
                     {
-                        getFile.DownloadFileAndSave(uri, Path.GetFileName(filepath));
+                        getFile.DownloadFileAndSave(uri, Path.GetFileName(appName.LocalPath));
                     }
 
                 }

@@ -36,7 +36,7 @@ namespace ABS.Platform
                     Directory.CreateDirectory ( DownloadFolder );
                     File.WriteAllBytes ( Path.Combine ( DownloadFolder, fileName ), bytes );
                 }
-                catch ( Exception e ) when ( e is HttpRequestException || e is IOException )
+                catch ( Exception )
                 {
                     saved = false;
                 }

@@ -33,12 +33,6 @@ namespace ABS.Platform
 
             var app = new App ( );
             Application.Current = app;
-            app.MainPage.IsPlatformEnabled = true;
-            app.PropertyChanged += ( s, e ) =>
-            {
-                if ( e.PropertyName == nameof ( Application.MainPage ) )
-                    app.MainPage.IsPlatformEnabled = true;
-            };
             app.DescendantAdded += ( s, e ) =>
             {
                 if ( e.Element is Page page )
