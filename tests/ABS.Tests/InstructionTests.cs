@@ -8,14 +8,9 @@ namespace ABS.Tests
 {
     public class InstructionTests
     {
-        static Button Tap ( Page page, string name )
-        {
-            var button = page.FindByName<Button> ( name );
-            ( ( IButtonController ) button ).SendClicked ( );
-            return button;
-        }
+        static void Tap ( Page popup, string name ) => popup.FindByName<Button> ( name ).Tap ( );
 
-        static void TapToolbar ( Page page ) => ( ( IMenuItemController ) page.ToolbarItems.Single ( ) ).Activate ( );
+        static void TapToolbar ( Page page ) => page.ToolbarItems.Single ( ).Tap ( );
 
         static Picker Picker ( Page page ) => page.FindByName<Picker> ( "picker" );
 
@@ -61,7 +56,7 @@ namespace ABS.Tests
                 page.Labels ( ).OrderBy ( l => l ) );
             Assert.Equal ( new[] { "Arabic", "English", "English/Arabic" }, Picker ( page ).Items );
             Assert.Equal ( "English/Arabic", Picker ( page ).Title );
-            Assert.Equal ( "Continue", ( ( StackLayout ) ( ( ContentPage ) page ).Content ).Children.OfType<Button> ( ).Single ( ).Text );
+            Assert.Equal ( "Continue", page.Continue ( ).Text );
         }
 
         [Fact]
@@ -95,11 +90,10 @@ namespace ABS.Tests
             var app = Started.App ( lang );
             var page = app.Current ( );
             Picker ( page ).SelectedIndex = picked;
-            ( ( IButtonController ) ( ( StackLayout ) ( ( ContentPage ) page ).Content ).Children.OfType<Button> ( ).Single ( ) ).SendClicked ( );
+            page.Continue ( ).Tap ( );
 
             var report = Assert.IsType<ABSPage> ( app.Current ( ) );
-            var url = ( ( UrlWebViewSource ) report.FindByName<StackLayout> ( "stack" ).Children.OfType<WebView> ( ).Single ( ).Source ).Url;
-            Assert.Equal ( "https://reports.example:50100/ABS?reportLanguage=" + reportLanguage + "&examCode=ABS&productItemId=23&app=m&lang=" + lang, url );
+            Assert.Equal ( "https://reports.example:50100/ABS?reportLanguage=" + reportLanguage + "&examCode=ABS&productItemId=23&app=m&lang=" + lang, report.Web ( ).Url ( ) );
         }
     }
 }

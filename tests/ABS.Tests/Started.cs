@@ -32,6 +32,16 @@ namespace ABS.Tests
 
         public static Page Current ( this App app ) => ( ( NavigationPage ) app.MainPage ).CurrentPage;
 
+        public static void Tap ( this Button button ) => ( ( IButtonController ) button ).SendClicked ( );
+
+        public static void Tap ( this ToolbarItem item ) => ( ( IMenuItemController ) item ).Activate ( );
+
+        public static Button Continue ( this Page page ) => ( ( StackLayout ) ( ( ContentPage ) page ).Content ).Children.OfType<Button> ( ).Single ( );
+
+        public static WebView Web ( this Page report ) => report.FindByName<StackLayout> ( "stack" ).Children.OfType<WebView> ( ).Single ( );
+
+        public static string Url ( this WebView web ) => ( ( UrlWebViewSource ) web.Source ).Url;
+
         public static string[] Labels ( this Page page ) =>
             page.Descendants ( ).OfType<Label> ( ).Select ( l => l.Text ).ToArray ( );
 
