@@ -69,6 +69,7 @@ namespace ABS.Tests
             Assert.Equal ( "ar", Settings.Lang );
             Assert.Equal ( new[] { "English", "تسجيل خروج" }, Toolbar ( report ) );
             Assert.Equal ( "من فضلك انتظر", report.FindByName<Label> ( "LoadingLabel" ).Text );
+            Assert.Equal ( FlowDirection.RightToLeft, report.FlowDirection );
             Assert.EndsWith ( "&lang=ar", report.Web ( ).Url ( ) );
         }
 

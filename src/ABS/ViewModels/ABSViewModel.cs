@@ -99,7 +99,7 @@ namespace ABS.ViewModels
                     CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(Lang);                  
                     var direction = t ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
                     Helpers.Settings.Lang = Lang;
-                    new ABSPage("").FlowDirection = direction;
+                    ((NavigationPage)Application.Current.MainPage).CurrentPage.FlowDirection = direction;
                     Name = AppResources.PleaseWait;
                     English = AppResources.English;
                     MyDataProperty = AppResources.Logout;
