@@ -84,7 +84,7 @@ namespace ABS.ViewModels
                 // The command parameter is not used as input. The new language is always the
                 // opposite of the stored setting, and any stored value other than "ar" (null
                 // included) switches to "ar".
-                return new Command<string>((Lang) =>
+                return new Command<string>((lang) =>
                 {
                     // Worked out from the old setting before it is overwritten: "en" gives "ar"
                     // and right-to-left, while "ar" gives "en" and left-to-right.
