@@ -19,6 +19,7 @@ namespace ABS
 
         int first;
         ToolbarItem InnerSignout, Signout;
+        EventHandler<DownloadEventArgs> fileDownloaded;
         bool IsVisible;
 
 
@@ -284,7 +285,10 @@ namespace ABS
 
                 }
 
-                getFile.OnFileDownloaded += (sender2, e2) =>
+                // The handler of the previous download is replaced, so each saved file shows one
+                // alert.
+                getFile.OnFileDownloaded -= fileDownloaded;
+                fileDownloaded = (sender2, e2) =>
                 {
 
                     // The alert is shown only when the helper reports the file as saved.
@@ -292,6 +296,7 @@ namespace ABS
                         DisplayAlert("Downloader", "File Saved Successfully", "Close");
 
                 };
+                getFile.OnFileDownloaded += fileDownloaded;
 
             }
 
