@@ -32,15 +32,15 @@ namespace ABS
 
             // Either spelling of English or Arabic picks that single language. Any other value
             // falls back to "arabicenglish", so "عربي" gives reportLanguage=arabic.
-            var ar = "arabicenglish";
+            var reportLanguage = "arabicenglish";
             if (repLang == "English" || repLang == "انجليزي")
-                ar = "english";
+                reportLanguage = "english";
             if (repLang == "Arabic" || repLang == "عربي")
-                ar = "arabic";
+                reportLanguage = "arabic";
 
             // The lang query value is left empty here. For Arabic, the first login page is
             // reloaded later with "&lang=ar" appended.
-            url = "https://reports.example:50100/ABS?reportLanguage=" + ar + "&examCode=ABS&productItemId=23&app=m&lang=";
+            url = "https://reports.example:50100/ABS?reportLanguage=" + reportLanguage + "&examCode=ABS&productItemId=23&app=m&lang=";
 
             webView = new WebView
             {
