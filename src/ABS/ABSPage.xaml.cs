@@ -20,7 +20,7 @@ namespace ABS
         int first;
         ToolbarItem InnerSignout, Signout;
         EventHandler<DownloadEventArgs> fileDownloaded;
-        bool IsVisible;
+        bool loggedIn;
 
 
         public ABSPage(string repLang)
@@ -75,14 +75,14 @@ namespace ABS
                 ToolbarItems.Remove(langA);
             }
 
-            IsVisible = false;
+            loggedIn = false;
 
             if (Helpers.Settings.login)
             {
-                IsVisible = true;
+                loggedIn = true;
             }
 
-            ABSViewModel = new ABSViewModel(IsVisible, url);
+            ABSViewModel = new ABSViewModel(loggedIn, url);
             BindingContext = ABSViewModel;
 
             var tapped = new TapGestureRecognizer();
@@ -107,7 +107,7 @@ namespace ABS
             {
                 stackmenu.IsVisible = true;
 
-                if (IsVisible == true)
+                if (loggedIn == true)
                 {
                     signout.IsVisible = true;
                 }
@@ -201,7 +201,7 @@ namespace ABS
             if (e.Url.Contains("/ABS") && !e.Url.Contains("Login"))//User is logged in
             {
                 Helpers.Settings.login = true;
-                IsVisible = true;
+                loggedIn = true;
 
                 if (Device.RuntimePlatform == Device.iOS)
                 {
@@ -223,7 +223,7 @@ namespace ABS
             if (e.Url.Contains("Login"))
             {
                 Helpers.Settings.login = false;
-                IsVisible = false;
+                loggedIn = false;
                 ToolbarItems.Remove(menu);
                 if (Signout != null)
                     ToolbarItems.Remove(Signout);

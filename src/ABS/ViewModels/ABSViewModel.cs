@@ -145,7 +145,7 @@ namespace ABS.ViewModels
         /// <summary>
         /// Starts with the stored language, so the first page load matches the last choice.
         /// </summary>
-        public ABSViewModel(bool isVisible, string url)
+        public ABSViewModel(bool loggedIn, string url)
         {
             var o = new ABSComp();
             Name = AppResources.PleaseWait;
