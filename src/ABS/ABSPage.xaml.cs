@@ -156,10 +156,10 @@ namespace ABS
                 {
                     // Deleting cookies ends the site session before the page closes. If no
                     // platform service is registered, this step is skipped.
-                    IDeleteCache getCookie = DependencyService.Get<IDeleteCache>();
-                    if (getCookie != null)
+                    IDeleteCache deleteCache = DependencyService.Get<IDeleteCache>();
+                    if (deleteCache != null)
                     {
-                        getCookie.DeleteCookie();
+                        deleteCache.DeleteCookie();
                     }
 
                     Navigation.PopAsync(true);
@@ -167,24 +167,24 @@ namespace ABS
             };
 
 
-            var binding3 = new Binding
+            var textBinding = new Binding
             {
                 Path = "MyDataProperty"
             };
 
             // The binding replaces the Logout resource text with MyDataProperty once the context
             // supplies it.
-            Signout.SetBinding(MenuItem.TextProperty, binding3);
+            Signout.SetBinding(MenuItem.TextProperty, textBinding);
             ToolbarItems.Add(Signout);
         }
 
-        async void SimulateStartup(IFileHelper getFile, string url, string filepath)
+        async void SimulateStartup(IFileHelper fileHelper, string url, string filepath)
         {
             // Simulate a delay
 
             await System.Threading.Tasks.Task.Delay(10000);
 
-            getFile.DownloadFileAndSave(url, Path.GetFileName(filepath));
+            fileHelper.DownloadFileAndSave(url, Path.GetFileName(filepath));
         }
 
         private void webOnNavigating(object sender, WebNavigatingEventArgs e)
@@ -234,20 +234,20 @@ namespace ABS
 
                 var uri = e.Url;
 
-                var appName = new Uri(e.Url);
+                var downloadUri = new Uri(e.Url);
 
-                IFileHelper getFile = DependencyService.Get<IFileHelper>();
+                IFileHelper fileHelper = DependencyService.Get<IFileHelper>();
 
 
                 var filepath = "";
                 if (Device.RuntimePlatform == Device.Android)
                 {
 
-                    IAndroidExternalStorageWriter saveFile = DependencyService.Get<IAndroidExternalStorageWriter>();
+                    IAndroidExternalStorageWriter storageWriter = DependencyService.Get<IAndroidExternalStorageWriter>();
 
-                    if (saveFile != null)
+                    if (storageWriter != null)
                     {
-                        filepath = saveFile.CreateFile(uri);
+                        filepath = storageWriter.CreateFile(uri);
                     }
 
                     // Without a created file path, the Android download stops here.
@@ -258,11 +258,11 @@ namespace ABS
 
                     try
                     {
-                        if (getFile != null)
+                        if (fileHelper != null)
                         {
                             // The try only covers starting the task. SimulateStartup waits 10000
                             // ms before downloading to the created path.
-                            var task = new System.Threading.Tasks.Task(() => { SimulateStartup(getFile, uri, filepath); });
+                            var task = new System.Threading.Tasks.Task(() => { SimulateStartup(fileHelper, uri, filepath); });
                             task.Start();
 
 
@@ -278,16 +278,16 @@ namespace ABS
 
                 else
                 {
-                    if (getFile != null)
+                    if (fileHelper != null)
                     {
-                        getFile.DownloadFileAndSave(uri, Path.GetFileName(appName.LocalPath));
+                        fileHelper.DownloadFileAndSave(uri, Path.GetFileName(downloadUri.LocalPath));
                     }
 
                 }
 
                 // The handler of the previous download is replaced, so each saved file shows one
                 // alert.
-                getFile.OnFileDownloaded -= fileDownloaded;
+                fileHelper.OnFileDownloaded -= fileDownloaded;
                 fileDownloaded = (sender2, e2) =>
                 {
 
@@ -296,7 +296,7 @@ namespace ABS
                         DisplayAlert("Downloader", "File Saved Successfully", "Close");
 
                 };
-                getFile.OnFileDownloaded += fileDownloaded;
+                fileHelper.OnFileDownloaded += fileDownloaded;
 
             }
 
