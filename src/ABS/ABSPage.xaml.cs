@@ -320,8 +320,7 @@ namespace ABS
             // example, ".../Login?x" becomes ".../Login?x&lang=ar".
             if (e.Url.Contains("Login") && first == 0 && Helpers.Settings.Lang == "ar")
             {
-                string url = e.Url;
-                webView.Source = url + "&lang=ar";
+                webView.Source = e.Url + "&lang=ar";
                 first = 1;
 
             }
