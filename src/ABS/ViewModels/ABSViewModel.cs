@@ -88,16 +88,16 @@ namespace ABS.ViewModels
                 {
                     // Worked out from the old setting before it is overwritten: "en" gives "ar"
                     // and right-to-left, while "ar" gives "en" and left-to-right.
-                    bool t = false;
+                    bool toArabic = false;
                     if(Helpers.Settings.Lang != "ar")
                     {
-                        t = true;
+                        toArabic = true;
                     }
                     Lang = Helpers.Settings.Lang == "ar" ? "en" : "ar";                   
                     // The culture must change before the AppResources reads below, or they return
                     // text in the old language.
                     CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(Lang);                  
-                    var direction = t ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
+                    var direction = toArabic ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
                     Helpers.Settings.Lang = Lang;
                     ((NavigationPage)Application.Current.MainPage).CurrentPage.FlowDirection = direction;
                     Name = AppResources.PleaseWait;
@@ -147,7 +147,6 @@ namespace ABS.ViewModels
         /// </summary>
         public ABSViewModel(bool loggedIn, string url)
         {
-            var o = new ABSComp();
             Name = AppResources.PleaseWait;
             English = AppResources.English;
             MyDataProperty = AppResources.Logout;

@@ -113,18 +113,13 @@ namespace ABS.ViewModels
                 // Unlike the main page's command, this one takes the target language from the
                 // parameter. A null or unknown culture name makes the CultureInfo constructor
                 // throw before anything is stored.
-                return new Command<string>((Lang) =>
+                return new Command<string>((lang) =>
                 {
-                    bool t = false;
-                    if (Lang == "ar")
-                    {
-                        t = true;
-                    }
                     // Set before reading AppResources so every text below comes from the chosen
                     // language.
-                    CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(Lang);
+                    CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo(lang);
                     // Persisted so the next start and other view models read the same language.
-                    Settings.Lang = Lang;
+                    Settings.Lang = lang;
                     var i = new InstructionPage();
                     English = AppResources.English;
                     First = AppResources.first;
